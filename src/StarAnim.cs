@@ -1,0 +1,34 @@
+using UnityEngine;
+
+
+
+/// <summary>
+/// Has no behaviour.
+/// </summary>
+public class StarAnim : MonoBehaviour
+
+{
+
+    // Use this for initialization
+
+    void Start()
+
+    {
+
+
+
+    }
+
+
+
+    // Update is called once per frame
+
+    void Update()
+
+    {
+
+
+
+    }
+
+}
