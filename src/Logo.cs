@@ -10,6 +10,8 @@ public class Logo : MonoBehaviour {
     public AudioClip logoIncoming;
     public AudioClip endHitSplash;
 
+    private void Awake() { source = GetComponent<AudioSource>(); }
+
     // Use this for initialization
     private void Start() {
         // Loads build index 2 right away on start, so the logo animation and sounds below run only
