@@ -78,12 +78,12 @@ public static class Scenes
     }
 
     /// <summary>
-    /// What a scene leaves to its assets: every sound, sprite and prefab field still empty gets a
-    /// blank one named after the field.
+    /// What a scene leaves to its assets: every sound, sprite and prefab field of the game's scripts
+    /// still empty gets a blank one named after the field.
     /// </summary>
     static void FillAssets()
     {
-        foreach (Component c in Host.Objects.ToList().SelectMany(g => g.GetComponents<Component>()))
+        foreach (Component c in Host.Objects.ToList().SelectMany(g => g.GetComponents<Component>()).Where(c => c.GetType().Assembly == typeof(Audio).Assembly))
             foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
             {
                 if (f.GetValue(c) as UnityEngine.Object)
@@ -121,6 +121,8 @@ public static class Scenes
         GameObject gm = Obj("GameManager", null, typeof(Audio), typeof(AudioSource), typeof(BGMusic), typeof(GoToSettings), typeof(ShowTitle),
             typeof(ShowButtons), typeof(CameraMoveDown), typeof(WorldSelection), typeof(WorldUnlocker), typeof(LevelsUnlocker),
             typeof(LevelSelection), typeof(Tutorial), typeof(ExitGame));
+        // The player's Update clears the jump arc that the force bar's Update then draws.
+        GameObject character = Player("TutorialPlayer", -30, -2.5f, typeof(T_Character));
         GameObject playGames = Obj("PlayGames", null, typeof(GooglePlayGameServiceScript));
         playGames.GetComponent<GooglePlayGameServiceScript>().scoresText = Txt("ScoresText", playGames.transform);
         Obj("AdsManager", null, typeof(AdsManager));
@@ -195,7 +197,6 @@ public static class Scenes
         GameObject knobs = Off(Obj("Knobs", part2.transform, -20, -3, typeof(BoxCollider2D)));
         knobs.tag = "hurdle";
 
-        GameObject character = Player("TutorialPlayer", -30, -2.5f, typeof(T_Character));
         Obj("Hint", Obj("Head", Obj("Body", character.transform).transform).transform);
         GameObject tutorialDialogue = Off(Obj("TutorialDialogue", canvas, typeof(Image), typeof(Animator)));
         T_Character teacher = character.GetComponent<T_Character>();
@@ -319,6 +320,8 @@ public static class Scenes
 
     static void Level()
     {
+        // The player's Update clears the jump arc that the force bar's Update then draws.
+        GameObject player = Player("Player", 0, 0);
         GameObject gm = Obj("GameManager", null, typeof(Audio), typeof(LevelComplete), typeof(Gameover), typeof(PauseGame),
             typeof(LevelTimer), typeof(AdmobReward), typeof(RewardSystem));
         Obj("AdsManager", null, typeof(AdsManager));
@@ -352,7 +355,6 @@ public static class Scenes
             star.GetComponent<Animator>().enabled = false;
 
         // The world.
-        GameObject player = Player("Player", 0, 0);
         GameObject ground = Platform("Ground", null, 20, -1, 60, "Platform");
         ground.AddComponent<UnChilder>();
         Transform cam = MainCamera(3, 0, -10, typeof(CameraFallow));

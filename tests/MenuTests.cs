@@ -233,4 +233,191 @@ public class MenuTests : SceneTest
         Host.Run(0.1f);
         Assert.Equal(5, Scene);
     }
+
+    /// <summary>Runs until the text shows that line, or fails after the given seconds.</summary>
+    static void RunUntil(System.Func<bool> done, float seconds)
+    {
+        for (float t = 0; !done(); t += 0.05f)
+        {
+            Assert.True(t < seconds, "timed out");
+            Host.Step(0.05f);
+        }
+    }
+
+    [Fact]
+    public void Guide_GreetsAFirstPlayer_AsksAboutTheTutorial_AndAnswersItsButtons()
+    {
+        Load(2);
+        Host.Step();
+        Assert.False(Shown("MM_Character"));
+        RunUntil(() => Shown("MM_Character"), 10);
+        MM_Character guide = Find<MM_Character>();
+        Text said = Find("GuideText").GetComponent<Text>();
+        guide.startTalking();
+        Assert.True(Shown("GuideDialogue"));
+        RunUntil(() => said.text == "Hello there !!!", 4);
+        RunUntil(() => PlayerPrefs.GetInt("partsDone") == 1, 2);
+        RunUntil(() => said.text == "Do you want to start from tutorial?", 20);
+        Assert.False(Shown("YesButton"));
+        RunUntil(() => Shown("YesButton") && Shown("NoButton"), 1);
+
+        guide.skipYes();
+        Assert.Equal(1, PlayerPrefs.GetInt("TutorialCompleted"));
+        Assert.True(Shown("PlayButton"));
+        Assert.False(Shown("YesButton") || Find("TutorialPlayer").activeSelf);
+    }
+
+    [Fact]
+    public void Guide_TakesAnAnswerOnlyOfTheRightLength()
+    {
+        PlayerPrefs.SetInt("partsDone", 2);
+        LoadMenuDown();
+        MM_Character guide = Find<MM_Character>();
+        InputField answer = Find("AnswerField").GetComponent<InputField>();
+        guide.next();
+        answer.text = "ab";
+        guide.next();
+        Assert.Equal(2, PlayerPrefs.GetInt("partsDone"));
+        answer.text = "abc";
+        guide.next();
+        Assert.Equal(3, PlayerPrefs.GetInt("partsDone"));
+        answer.text = "123";
+        guide.next();
+        Assert.Equal(3, PlayerPrefs.GetInt("partsDone"));
+        answer.text = "12";
+        guide.next();
+        Assert.Equal(4, PlayerPrefs.GetInt("partsDone"));
+    }
+
+    [Fact]
+    public void Guide_AsksForARatingAfterFourCompletions_AndRateItOpensTheStorePage()
+    {
+        PlayerPrefs.SetInt("TutorialCompleted", 1);
+        PlayerPrefs.SetInt("partsDone", 6);
+        PlayerPrefs.SetInt("TimesCompleted", 4);
+        MM_Character.completedAnyLevel = true;
+        LoadMenuDown();
+        Find("MM_Character").SetActive(true);
+        Find<MM_Character>().startTalking();
+        Text said = Find("GuideText").GetComponent<Text>();
+        RunUntil(() => said.text == "Do you want to Rate it ?", 7);
+        Assert.Equal(0, PlayerPrefs.GetInt("TimesCompleted"));
+        RunUntil(() => Shown("RateYesButton") && Shown("RateNoButton"), 1);
+
+        Find<MM_Character>().RateIt();
+        Assert.Equal(1, PlayerPrefs.GetInt("IsRated"));
+        Assert.Single(Host.OpenedUrls);
+    }
+
+    [Fact]
+    public void Tutorial_TeachesStepByStep_WaitingForEachLanding()
+    {
+        LoadMenuDown();
+        Tutorial tutorial = Find<Tutorial>();
+        tutorial.GoToTutorial();
+        Host.Run(1);
+        Assert.True(Camera.main.transform.position.x > -41);
+        Assert.True(Shown("TutorialPanel"));
+
+        tutorial.StartTutorial();
+        Assert.False(Shown("TutorialPanel"));
+        Host.Run(0.55f);
+        Assert.True(Shown("TutorialPart0"));
+        Host.Run(1.2f);
+        Assert.True(Find("PipeHoleEdge").GetComponent<Collider2D>().enabled);
+        Assert.Equal(1, T_Character.isTutorialRunning);
+        Text hint = Find("TutorialText").GetComponent<Text>();
+        RunUntil(() => hint.text == "I'm going to tell you the tutorial", 8);
+
+        // Steps 1 and 2 type on; step 3 waits for a landing on the first platform.
+        GameObject player = Find("TutorialPlayer");
+        RunUntil(() => T_Character.Tutorial_lineNo == 3, 40);
+        Assert.True(StaticVariables.canControl);
+        Host.Run(3);
+        Assert.Equal(string.Empty, hint.text);
+        player.transform.position = new Vector3(-26, -2.5f, 0);
+        Touch(Find("TriggerA"), "OnTriggerEnter2D", player);
+        RunUntil(() => hint.text == "Good, now jump on the other platform", 12);
+
+        // A knob sends the player back to the last platform reached.
+        player.transform.position = new Vector3(-20, -3, 0);
+        player.SendMessage("OnCollisionEnter2D", new Collision2D(Find("Knobs").GetComponent<Collider2D>()));
+        Assert.False(player.GetComponent<SpriteRenderer>().enabled);
+        Host.Run(0.6f);
+        Assert.Equal(-26, player.transform.position.x, 3);
+        Assert.True(player.GetComponent<SpriteRenderer>().enabled);
+
+        RunUntil(() => T_Character.Tutorial_lineNo == 4, 10);
+        Touch(Find("TriggerB"), "OnTriggerEnter2D", player);
+        RunUntil(() => PlayerPrefs.GetInt("TutorialCompleted") == 1, 2);
+        RunUntil(() => T_Character.Tutorial_lineNo == 5, 20);
+        Touch(Find("TriggerA"), "OnTriggerEnter2D", player);
+        RunUntil(() => Shown("ReturnPanel"), 20);
+        Assert.False(StaticVariables.canControl);
+
+        tutorial.ShowConfirmationPanel();
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Shown("GoBackPanel"));
+        tutorial.ResumeTutorialPanel();
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown("GoBackPanel"));
+
+        tutorial.StopTutotialCharacter(1);
+        Assert.True(Shown("WorldsPanel"));
+        Assert.False(Shown("ReturnPanel") || Shown("TutorialPlayer"));
+        Assert.Equal(0, T_Character.isTutorialRunning);
+    }
+
+    [Fact]
+    public void Exit_EscapeStopsTimeAndAsks_NoResumes_YesQuits()
+    {
+        LoadMenuDown();
+        Host.KeyUp(KeyCode.Escape);
+        Host.Step();
+        Assert.Equal(0, Time.timeScale);
+        Assert.True(Shown("ExitCanvas"));
+        ExitGame exit = Find<ExitGame>();
+        exit.NoFunction();
+        Assert.Equal(1, Time.timeScale);
+        Assert.False(Shown("ExitCanvas"));
+        exit.ExitPanel();
+        Assert.True(Shown("ExitCanvas"));
+        exit.YesFunction();
+        Assert.True(Host.QuitRequested);
+    }
+
+    [Fact]
+    public void PlayGames_SignsIn_PushesTheSavedProgress_AndKeepsOneInstance()
+    {
+        PlayerPrefs.SetInt("DeathKisser", 7);
+        PlayerPrefs.SetInt("TotalRescuedBirds", 4);
+        PlayerPrefs.SetInt("TotalStars", 20);
+        LoadMenuDown();
+        PlayGamesPlatform platform = PlayGamesPlatform.Instance;
+        Assert.True(Social.localUser.authenticated);
+        Assert.Equal(7, platform.scores["YOUR_LEADERBOARD_DK_ID"]);
+        foreach (string tier in new[] { "I", "II", "III", "IV" })
+            Assert.Equal(4, platform.steps["YOUR_ACHIEVEMENT_FRIEND_IN_NEED_" + tier + "_ID"]);
+        foreach (string tier in new[] { "I", "II", "III" })
+            Assert.Equal(20, platform.steps["YOUR_ACHIEVEMENT_GATHERER_" + tier + "_ID"]);
+        Assert.False(platform.progress.ContainsKey("YOUR_ACHIEVEMENT_NEW_RECRUIT_ID"));
+
+        GooglePlayGameServiceScript first = GooglePlayGameServiceScript.Instance;
+        Load(2);
+        Host.Step();
+        Assert.Same(first, GooglePlayGameServiceScript.Instance);
+        Assert.Single(Host.Objects, g => g.GetComponent<GooglePlayGameServiceScript>() != null);
+
+        first.GetScores();
+        Assert.Equal("Leaderboard data valid: True\n approx:0 have 0", first.scoresText.text);
+        first.ShowAchievements();
+        Assert.Equal(1, platform.achievementsUIShown);
+        first.SignOut();
+        first.ShowAchievements();
+        first.ShowLeaderboards();
+        Assert.Equal(1, platform.achievementsUIShown);
+        Assert.Equal(0, platform.leaderboardUIShown);
+        GooglePlayGameServiceScript.LoadCompleted();
+        Assert.False(GooglePlayGameServiceScript.HasAchievement("YOUR_ACHIEVEMENT_GATHERER_I_ID"));
+    }
 }
