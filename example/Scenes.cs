@@ -415,8 +415,10 @@ public static class Scenes
         Obj("Saw", null, 15, 2, typeof(Rotator), typeof(SpriteRenderer));
         GameObject fading = Platform("FadingPlatform", null, 26, 1, 2, "WoodPlatform");
         fading.AddComponent<Fading>();
-        GameObject ork = Obj("Ork", null, 35, 0, typeof(Orks), typeof(SpriteRenderer));
-        ork.GetComponent<Orks>().waypoints = new List<Transform> { Obj("Waypoint1", null, 33, 0, typeof(Waypoint)).transform, Obj("Waypoint2", null, 38, 0, typeof(Waypoint)).transform };
+        // Orks turns at a waypoint only once it stands on it to within 1e-5, which its easing
+        // reaches only near the origin.
+        GameObject ork = Obj("Ork", null, 1, 3, typeof(Orks), typeof(SpriteRenderer));
+        ork.GetComponent<Orks>().waypoints = new List<Transform> { Obj("Waypoint1", null, 0, 3, typeof(Waypoint)).transform, Obj("Waypoint2", null, 2, 3, typeof(Waypoint)).transform };
         GameObject movingPlatform = Platform("MovingPlatform", null, 40, 0, 2, "WoodPlatform");
         movingPlatform.AddComponent<ChildMaker>();
         movingPlatform.AddComponent<Animator>();

@@ -6,7 +6,7 @@ public class ScalableCamera : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		ResizeSpriteToScreen (env, orthoCam, Screen.width, Screen.height);		
+		ResizeSpriteToScreen (env, orthoCam, 1, 1);		
 	}
 
 
