@@ -195,6 +195,8 @@ public class LevelTests : SceneTest
         Assert.False(Gameover.rewardedRespawn);
         Pad.RespawnPlayer();
         Find<RewardSystem>().checkAdStatus();
+        Find<AdmobReward>().WatchVideo();
+        Assert.False(AdmobReward.isWatched);
         Assert.True(Shown("GameoverPanel"));
         Assert.False(Player.activeSelf);
         Assert.Empty(AdNetwork.shown);

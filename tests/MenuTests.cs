@@ -209,6 +209,22 @@ public class MenuTests : SceneTest
     }
 
     [Fact]
+    public void WorldUnlocker_EachBandUnlocksItsOwnWorldAndButtons()
+    {
+        PlayerPrefs.SetInt("TotalStars", 15);
+        LoadMenuDown();
+        Assert.Equal(1, PlayerPrefs.GetInt("World2Unlocked"));
+        Assert.True(Find("World2Card").GetComponent<Button>().interactable);
+
+        PlayerPrefs.SetInt("TotalStars", 45);
+        Load(2);
+        Host.Step();
+        Assert.Equal(1, PlayerPrefs.GetInt("World4Unlocked"));
+        Assert.Equal(0, PlayerPrefs.GetInt("World3Unlocked"));
+        Assert.False(Find("World3Card").GetComponent<Button>().interactable || Find("World4Card").GetComponent<Button>().interactable);
+    }
+
+    [Fact]
     public void LevelButtons_AreEnabledUpToEachWorldsSavedStatus()
     {
         PlayerPrefs.SetInt("World1LevelStatus", 3);

@@ -28,19 +28,15 @@ namespace GoogleMobileAds.Api
 
     public class Reward : EventArgs { }
 
-    public class InterstitialAd
+    /// <summary>What both kinds of ad share: loading on request, and playing once when shown.</summary>
+    public abstract class FullScreenAd
     {
-        readonly string adUnitId;
+        protected string adUnitId;
         bool loaded;
 
         public event EventHandler<EventArgs> OnAdClosed;
 
-        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
-
-        public void LoadAd(AdRequest request)
-        {
-            loaded = AdNetwork.fill;
-        }
+        protected void Load() => loaded = AdNetwork.fill;
 
         public bool IsLoaded() => loaded;
 
@@ -50,37 +46,35 @@ namespace GoogleMobileAds.Api
                 return;
             loaded = false;
             AdNetwork.shown.Add(adUnitId);
+            Played();
             OnAdClosed?.Invoke(this, EventArgs.Empty);
         }
+
+        protected virtual void Played() { }
     }
 
-    public class RewardBasedVideoAd
+    public class InterstitialAd : FullScreenAd
+    {
+        public InterstitialAd(string adUnitId) { this.adUnitId = adUnitId; }
+
+        public void LoadAd(AdRequest request) => Load();
+    }
+
+    public class RewardBasedVideoAd : FullScreenAd
     {
         static RewardBasedVideoAd instance;
-        string adUnitId;
-        bool loaded;
 
         public static RewardBasedVideoAd Instance => instance ?? (instance = new RewardBasedVideoAd());
 
         public event EventHandler<Reward> OnAdRewarded;
-        public event EventHandler<EventArgs> OnAdClosed;
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
             this.adUnitId = adUnitId;
-            loaded = AdNetwork.fill;
+            Load();
         }
 
-        public bool IsLoaded() => loaded;
-
-        public void Show()
-        {
-            if (!loaded)
-                return;
-            loaded = false;
-            AdNetwork.shown.Add(adUnitId);
-            OnAdRewarded?.Invoke(this, new Reward());
-            OnAdClosed?.Invoke(this, EventArgs.Empty);
-        }
+        /// <summary>Watched to its end: the reward comes before the close.</summary>
+        protected override void Played() => OnAdRewarded?.Invoke(this, new Reward());
     }
 }

@@ -56,7 +56,6 @@ namespace UnityEngine
 
         public void SetVertexCount(int count) => System.Array.Resize(ref positions, System.Math.Max(0, count));
         public void SetPosition(int index, Vector3 position) => positions[index] = position;
-        public Vector3 GetPosition(int index) => positions[index];
 
         public void SetWidth(float start, float end)
         {
