@@ -290,19 +290,17 @@ public class MenuTests : SceneTest
         LoadMenuDown();
         MM_Character guide = Find<MM_Character>();
         InputField answer = Find("AnswerField").GetComponent<InputField>();
-        guide.next();
-        answer.text = "ab";
-        guide.next();
-        Assert.Equal(2, PlayerPrefs.GetInt("partsDone"));
-        answer.text = "abc";
-        guide.next();
-        Assert.Equal(3, PlayerPrefs.GetInt("partsDone"));
-        answer.text = "123";
-        guide.next();
-        Assert.Equal(3, PlayerPrefs.GetInt("partsDone"));
-        answer.text = "12";
-        guide.next();
-        Assert.Equal(4, PlayerPrefs.GetInt("partsDone"));
+        int Answer(string text)
+        {
+            answer.text = text;
+            guide.next();
+            return PlayerPrefs.GetInt("partsDone");
+        }
+        Assert.Equal(2, Answer(string.Empty));
+        Assert.Equal(2, Answer("ab"));      // step 2 takes a name of 3 letters or more
+        Assert.Equal(3, Answer("abc"));
+        Assert.Equal(3, Answer("123"));     // step 3 takes exactly 2 digits
+        Assert.Equal(4, Answer("12"));
     }
 
     [Fact]

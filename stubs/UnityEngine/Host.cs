@@ -116,17 +116,12 @@ namespace UnityEngine
                 if (IsLive(mb))
                     Call(mb, "Update");
 
-            while (true)
+            // An Invoke made while these run is due next frame at the earliest.
+            foreach (PendingInvoke i in invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ThenBy(i => i.order).ToList())
             {
-                PendingInvoke[] due = invokes.Where(i => i.due <= Time.time).OrderBy(i => i.due).ThenBy(i => i.order).ToArray();
-                if (due.Length == 0)
-                    break;
-                foreach (PendingInvoke i in due)
-                {
-                    invokes.Remove(i);
-                    if (i.target)
-                        Call(i.target, i.methodName);
-                }
+                invokes.Remove(i);
+                if (i.target)
+                    Call(i.target, i.methodName);
             }
 
             foreach (MonoBehaviour mb in objects.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList())
