@@ -344,7 +344,7 @@ public static class Scenes
         {
             slots[i].gameObject.AddComponent<UI_StarCollider>();
             slots[i].gameObject.AddComponent<BoxCollider2D>();
-            flyingStars[i].tag = "Star" + i;
+            flyingStars[i].gameObject.tag = "Star" + i;
         }
         Transform keySlot = Obj("KeySlot", canvas, 1100, 1000).transform;
         Image keyImage = Off(Obj("KeyImage", canvas, typeof(Image))).GetComponent<Image>();

@@ -197,17 +197,18 @@ public class SceneryTests : SceneTest
         Host.Step();
         Assert.Equal(new Vector3(0.05f, 0, 0.05f), panned.transform.position);
 
-        Host.SetTouches(new Touch { phase = TouchPhase.Began, position = new Vector2(500, 500) });
-        Host.Step();
+        void Finger(TouchPhase phase, float x, float y)
+        {
+            Host.SetTouches(new Touch { phase = phase, position = new Vector2(x, y) });
+            Host.Step();
+        }
+        Finger(TouchPhase.Began, 500, 500);
         Assert.Equal("began", TouchMe0.touchStatus);
-        Host.SetTouches(new Touch { phase = TouchPhase.Moving, position = new Vector2(400, 505) });
-        Host.Step();
+        Finger(TouchPhase.Moving, 400, 505);
         Assert.Equal("right", TouchMe0.directionStatusForce);
-        Host.SetTouches(new Touch { phase = TouchPhase.Moving, position = new Vector2(450, 505) });
-        Host.Step();
+        Finger(TouchPhase.Moving, 450, 505);
         Assert.Equal("left", TouchMe0.directionStatusForce);
-        Host.SetTouches(new Touch { phase = TouchPhase.Ended, position = new Vector2(450, 505) });
-        Host.Step();
+        Finger(TouchPhase.Ended, 450, 505);
         Assert.Equal("ended", TouchMe0.touchStatus);
         Assert.Equal(string.Empty, TouchMe0.directionStatusForce);
     }

@@ -14,7 +14,6 @@ namespace GooglePlayGames
     public class PlayGamesPlatform : ISocialPlatform
     {
         static PlayGamesPlatform instance;
-        static PlayGamesClientConfiguration configuration;
 
         public static bool DebugLogEnabled { get; set; }
 
@@ -26,7 +25,8 @@ namespace GooglePlayGames
         public readonly Dictionary<string, int> steps = new Dictionary<string, int>();
         public int achievementsUIShown, leaderboardUIShown;
 
-        public static void InitializeInstance(PlayGamesClientConfiguration config) => configuration = config;
+        /// <summary>There is no saved-games service here, so the configuration changes nothing.</summary>
+        public static void InitializeInstance(PlayGamesClientConfiguration config) { }
 
         /// <summary>Makes the platform Social.Active.</summary>
         public static PlayGamesPlatform Activate()
@@ -131,19 +131,10 @@ namespace GooglePlayGames.BasicApi
 
     public struct PlayGamesClientConfiguration
     {
-        public bool EnableSavedGames { get; private set; }
-
         public class Builder
         {
-            bool savedGames;
-
-            public Builder EnableSavedGames()
-            {
-                savedGames = true;
-                return this;
-            }
-
-            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration { EnableSavedGames = savedGames };
+            public Builder EnableSavedGames() => this;
+            public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
         }
     }
 }
