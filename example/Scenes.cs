@@ -118,11 +118,15 @@ public static class Scenes
     static void Menu()
     {
         Transform cam = MainCamera(-58, 10, -11);
+        // The guide hides itself in its Start, before CameraMoveDown's Start shows it on a later load.
+        GameObject guide = Obj("MM_Character", null, -60, -2, typeof(MM_Character), typeof(Animator));
+        // Its entry animation ends by calling startTalking.
+        guide.GetComponent<Animator>().events.Add((1f, "startTalking"));
         GameObject gm = Obj("GameManager", null, typeof(Audio), typeof(AudioSource), typeof(BGMusic), typeof(GoToSettings), typeof(ShowTitle),
             typeof(ShowButtons), typeof(CameraMoveDown), typeof(WorldSelection), typeof(WorldUnlocker), typeof(LevelsUnlocker),
             typeof(LevelSelection), typeof(Tutorial), typeof(ExitGame));
         // The player's Update clears the jump arc that the force bar's Update then draws.
-        GameObject character = Player("TutorialPlayer", -30, -2.5f, typeof(T_Character));
+        GameObject character = Player("TutorialPlayer", -47, -2.5f, typeof(T_Character));
         GameObject playGames = Obj("PlayGames", null, typeof(GooglePlayGameServiceScript));
         playGames.GetComponent<GooglePlayGameServiceScript>().scoresText = Txt("ScoresText", playGames.transform);
         Obj("AdsManager", null, typeof(AdsManager));
@@ -130,7 +134,7 @@ public static class Scenes
         Transform menuPoint = Obj("MenuPoint", null, -58, -1).transform;
         Transform settingsPoint = Obj("SettingsPoint", null, -58, 6).transform;
         Transform worldsPoint = Obj("WorldsPoint", null, -38, 0).transform;
-        Transform tutorialPoint = Obj("TutorialPoint", null, -30, 0).transform;
+        Transform tutorialPoint = Obj("TutorialPoint", null, -40, 0).transform;
 
         // The menu canvas.
         Transform canvas = Obj("MenuCanvas", null, 960, 540).transform;
@@ -147,6 +151,8 @@ public static class Scenes
         GameObject worldsPanel = Off(Obj("WorldsPanel", canvas));
         GameObject worldSelectPanel = Obj("WorldSelectPanel", worldsPanel.transform);
         List<Button> worldCards = Enumerable.Range(1, 4).Select(i => Btn("World" + i + "Card", worldSelectPanel.transform)).ToList();
+        foreach (Button card in worldCards.Skip(1))
+            card.interactable = false;
         GameObject worldBackButton = Btn("WorldBackButton", worldSelectPanel.transform).gameObject;
         Text starText = Txt("StarText", worldSelectPanel.transform);
         List<GameObject> fireWorks = Enumerable.Range(1, 5).Select(i => Off(Obj("FireWork" + i, worldSelectPanel.transform))).ToList();
@@ -160,7 +166,6 @@ public static class Scenes
         GameObject forceSlider = Obj("TutorialForceBar", controlCanvas.transform, typeof(ScaleMov));
 
         // The talking guide and its dialogue.
-        GameObject guide = Obj("MM_Character", null, -60, -2, typeof(MM_Character), typeof(Animator));
         GameObject guideDialogue = Obj("GuideDialogue", canvas, typeof(Image), typeof(Animator));
         MM_Character mm = guide.GetComponent<MM_Character>();
         mm.dialogueBox = guideDialogue;
@@ -173,28 +178,30 @@ public static class Scenes
         mm.rateUsButtonYes = Btn("RateYesButton", guideDialogue.transform);
         mm.rateUsButtonNo = Btn("RateNoButton", guideDialogue.transform);
         mm.tutorialButtonYes = Btn("SkipYesButton", guideDialogue.transform);
+        foreach (Button b in new[] { mm.rateUsButtonYes, mm.rateUsButtonNo, mm.tutorialButtonYes })
+            b.gameObject.SetActive(false);
         mm.RateItButton = menuButtons[7];
         mm.tutorialButton = menuButtons[1];
         mm.playButton = menuButtons[0];
         mm.tutorialPanel = tutorialPanel;
 
         // The tutorial ground, the pipe the player comes out of, and the player.
-        GameObject pipeHole = Obj("PipeHole", null, -30, -2);
+        GameObject pipeHole = Obj("PipeHole", null, -47, -2);
         Collider2D pipeHoleCollider = Obj("PipeHoleEdge", pipeHole.transform, typeof(BoxCollider2D)).GetComponent<Collider2D>();
-        GameObject platform0 = Platform("TutorialPlatform0", null, -30, -3.5f, 3, "TutorialStatus");
-        GameObject platform1 = Platform("TutorialPlatform1", null, -26, -3.5f, 2, "TutorialStatus");
-        GameObject platform2 = Platform("TutorialPlatform2", null, -22, -3.5f, 2, "TutorialStatus");
+        GameObject platform0 = Platform("TutorialPlatform0", null, -47, -3.5f, 3, "TutorialStatus");
+        GameObject platform1 = Platform("TutorialPlatform1", null, -43, -3.5f, 2, "TutorialStatus");
+        GameObject platform2 = Platform("TutorialPlatform2", null, -39, -3.5f, 2, "TutorialStatus");
         GameObject part0 = Off(Obj("TutorialPart0", null));
         Transform triggers = Obj("Triggers", part0.transform).transform;
-        Obj("TriggerA", triggers, -26, -2.9f, typeof(BoxCollider2D), typeof(TutorialTrigger));
-        Obj("TriggerB", triggers, -22, -2.9f, typeof(BoxCollider2D), typeof(TutorialTrigger));
+        Obj("TriggerA", triggers, -43, -2.9f, typeof(BoxCollider2D), typeof(TutorialTrigger));
+        Obj("TriggerB", triggers, -39, -2.9f, typeof(BoxCollider2D), typeof(TutorialTrigger));
         GameObject part1 = Off(Obj("TutorialPart1", canvas));
         Transform sliderHand = Off(Obj("SliderHand", part1.transform)).transform;
         Transform firstJumpHand = Off(Obj("FirstJumpHand", part1.transform)).transform;
         Transform secondJumpHand = Off(Obj("SecondJumpHand", part1.transform)).transform;
         GameObject part2 = Obj("TutorialPart2", null);
-        Off(Platform("TutorialPlatform3", part2.transform, -18, -3.5f, 2, "TutorialStatus"));
-        GameObject knobs = Off(Obj("Knobs", part2.transform, -20, -3, typeof(BoxCollider2D)));
+        Off(Platform("TutorialPlatform3", part2.transform, -35, -3.5f, 2, "TutorialStatus"));
+        GameObject knobs = Off(Obj("Knobs", part2.transform, -37, -3, typeof(BoxCollider2D)));
         knobs.tag = "hurdle";
 
         Obj("Hint", Obj("Head", Obj("Body", character.transform).transform).transform);
@@ -415,10 +422,8 @@ public static class Scenes
         Obj("Saw", null, 15, 2, typeof(Rotator), typeof(SpriteRenderer));
         GameObject fading = Platform("FadingPlatform", null, 26, 1, 2, "WoodPlatform");
         fading.AddComponent<Fading>();
-        // Orks turns at a waypoint only once it stands on it to within 1e-5, which its easing
-        // reaches only near the origin.
-        GameObject ork = Obj("Ork", null, 1, 3, typeof(Orks), typeof(SpriteRenderer));
-        ork.GetComponent<Orks>().waypoints = new List<Transform> { Obj("Waypoint1", null, 0, 3, typeof(Waypoint)).transform, Obj("Waypoint2", null, 2, 3, typeof(Waypoint)).transform };
+        GameObject ork = Obj("Ork", null, 35, 3, typeof(Orks), typeof(SpriteRenderer));
+        ork.GetComponent<Orks>().waypoints = new List<Transform> { Obj("Waypoint1", null, 33, 3, typeof(Waypoint)).transform, Obj("Waypoint2", null, 38, 3, typeof(Waypoint)).transform };
         GameObject movingPlatform = Platform("MovingPlatform", null, 40, 0, 2, "WoodPlatform");
         movingPlatform.AddComponent<ChildMaker>();
         movingPlatform.AddComponent<Animator>();

@@ -37,10 +37,10 @@ public class Orks : MonoBehaviour
     {
         if (waypointNo == 0)
         {
-            // Exact position equality after Lerp may take a long time, since each step only closes
-            // part of the remaining gap.
+            // Each step only closes part of the remaining gap, so arrival is judged within a small
+            // distance.
             transform.position = Vector3.Lerp(transform.position, waypoints[0].position, 0.3f * Time.deltaTime);
-            if (transform.position == waypoints[0].position)
+            if ((transform.position - waypoints[0].position).magnitude < 0.1f)
             {
                 waypointNo = 1;
             }
@@ -49,7 +49,7 @@ public class Orks : MonoBehaviour
         else if (waypointNo == 1)
         {
             transform.position = Vector3.Lerp(transform.position, waypoints[1].position, 0.3f * Time.deltaTime);
-            if (transform.position == waypoints[1].position)
+            if ((transform.position - waypoints[1].position).magnitude < 0.1f)
             {
                 waypointNo = 0;
             }

@@ -154,6 +154,7 @@ public class WorldSelection : MonoBehaviour
     {
         WorldBackButton.SetActive(true);
 
+        worldAnims[0].SetBool("moveIt", false);
         worldAnims[1].SetBool("moveIt", false);
         worldAnims[2].SetBool("moveIt", false);
         worldAnims[3].SetBool("moveIt", false);

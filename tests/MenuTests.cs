@@ -179,7 +179,7 @@ public class MenuTests : SceneTest
         Assert.True(Shown("WorldSelectPanel") && Shown("WorldBackButton"));
         Assert.False(Shown("World2Levels"));
         worlds.resetWorldDefaultAnim();
-        Assert.False(Find("World3Card").GetComponent<Animator>().GetBool("moveIt"));
+        Assert.All(Enumerable.Range(1, 4), i => Assert.False(Find("World" + i + "Card").GetComponent<Animator>().GetBool("moveIt")));
 
         Find<GoToSettings>().WorldsToMenu();
         Assert.Equal(0, WorldSelection.selectedWorld);
@@ -206,6 +206,7 @@ public class MenuTests : SceneTest
         Find("WorldsPanel").SetActive(true);
         Assert.All(Enumerable.Range(1, 5), i => Assert.False(Shown("FireWork" + i)));
         Assert.Equal("0", Find("StarText").GetComponent<Text>().text);
+        Assert.All(Enumerable.Range(2, 3), i => Assert.False(Find("World" + i + "Card").GetComponent<Button>().interactable));
     }
 
     [Fact]
@@ -269,8 +270,10 @@ public class MenuTests : SceneTest
         RunUntil(() => Shown("MM_Character"), 10);
         MM_Character guide = Find<MM_Character>();
         Text said = Find("GuideText").GetComponent<Text>();
-        guide.startTalking();
-        Assert.True(Shown("GuideDialogue"));
+        Host.Run(0.9f);
+        Assert.False(Shown("GuideDialogue"));
+        RunUntil(() => said.text == "Hello", 2);
+        Assert.False(Shown("RateYesButton") || Shown("RateNoButton") || Shown("SkipYesButton"));
         RunUntil(() => said.text == "Hello there !!!", 4);
         RunUntil(() => PlayerPrefs.GetInt("partsDone") == 1, 2);
         RunUntil(() => said.text == "Do you want to start from tutorial?", 20);
@@ -311,8 +314,6 @@ public class MenuTests : SceneTest
         PlayerPrefs.SetInt("TimesCompleted", 4);
         MM_Character.completedAnyLevel = true;
         LoadMenuDown();
-        Find("MM_Character").SetActive(true);
-        Find<MM_Character>().startTalking();
         Text said = Find("GuideText").GetComponent<Text>();
         RunUntil(() => said.text == "Do you want to Rate it ?", 7);
         Assert.Equal(0, PlayerPrefs.GetInt("TimesCompleted"));
@@ -332,6 +333,9 @@ public class MenuTests : SceneTest
         Host.Run(1);
         Assert.True(Camera.main.transform.position.x > -41);
         Assert.True(Shown("TutorialPanel"));
+        // Where a tap can aim a jump.
+        foreach (string ground in new[] { "TutorialPlayer", "TutorialPlatform1", "TutorialPlatform2", "TutorialPlatform3", "Knobs" })
+            Assert.InRange(Camera.main.WorldToScreenPoint(Find(ground).transform.position).x, 0, Screen.width);
 
         tutorial.StartTutorial();
         Assert.False(Shown("TutorialPanel"));
@@ -349,16 +353,16 @@ public class MenuTests : SceneTest
         Assert.True(StaticVariables.canControl);
         Host.Run(3);
         Assert.Equal(string.Empty, hint.text);
-        player.transform.position = new Vector3(-26, -2.5f, 0);
+        player.transform.position = new Vector3(-43, -2.5f, 0);
         Touch(Find("TriggerA"), "OnTriggerEnter2D", player);
         RunUntil(() => hint.text == "Good, now jump on the other platform", 12);
 
         // A knob sends the player back to the last platform reached.
-        player.transform.position = new Vector3(-20, -3, 0);
+        player.transform.position = new Vector3(-37, -3, 0);
         player.SendMessage("OnCollisionEnter2D", new Collision2D(Find("Knobs").GetComponent<Collider2D>()));
         Assert.False(player.GetComponent<SpriteRenderer>().enabled);
         Host.Run(0.6f);
-        Assert.Equal(-26, player.transform.position.x, 3);
+        Assert.Equal(-43, player.transform.position.x, 3);
         Assert.True(player.GetComponent<SpriteRenderer>().enabled);
 
         RunUntil(() => T_Character.Tutorial_lineNo == 4, 10);

@@ -117,10 +117,21 @@ public class SceneryTests : SceneTest
         Host.Run(1);
         Assert.NotEqual(1, saw.rotation.w, 2);
 
+        // The Ork eases to each waypoint in turn.
         Transform ork = Find("Ork").transform;
-        Assert.True(ork.position.x < 1);
-        Host.Run(85, 0.05f);
-        Assert.True(ork.position.x > 1);
+        float last = ork.position.x;
+        int turns = 0;
+        for (bool rising = false; turns < 2; Host.Step())
+        {
+            Assert.True(Time.time < 70, "the Ork stopped at " + ork.position.x);
+            if (ork.position.x != last && ork.position.x > last != rising)
+            {
+                rising = !rising;
+                turns++;
+                Assert.Equal(rising ? 33 : 38, ork.position.x, 0);
+            }
+            last = ork.position.x;
+        }
     }
 
     [Fact]

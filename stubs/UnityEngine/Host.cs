@@ -98,7 +98,7 @@ namespace UnityEngine
 
         internal static void RequestScene(int buildIndex) => pendingScene = buildIndex;
 
-        /// <summary>One frame: Start, Update, due Invokes, coroutines, LateUpdate, then destroys and scene loads.</summary>
+        /// <summary>One frame: Start, Update, due Invokes, coroutines, animation events, LateUpdate, then destroys and scene loads.</summary>
         public static void Step(float dt = 1f / 60)
         {
             Time.deltaTime = dt * Time.timeScale;
@@ -130,6 +130,14 @@ namespace UnityEngine
                         co.Step();
             foreach (MonoBehaviour mb in objects.SelectMany(g => g.components.OfType<MonoBehaviour>()))
                 mb.coroutines.RemoveAll(c => c.done);
+
+            foreach (Animator animator in objects.ToList().SelectMany(g => g.components.OfType<Animator>()).ToList())
+            {
+                float before = animator.activeTime;
+                animator.activeTime = animator.gameObject.activeInHierarchy ? before + Time.deltaTime : 0;
+                foreach (var e in animator.events.Where(e => e.time > before && e.time <= animator.activeTime))
+                    animator.gameObject.SendMessage(e.methodName);
+            }
 
             foreach (MonoBehaviour mb in Live())
                 if (mb.started)

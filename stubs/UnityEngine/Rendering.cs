@@ -73,6 +73,13 @@ namespace UnityEngine
         /// <summary>The state last asked for by Play.</summary>
         public string state { get; private set; }
 
+        /// <summary>
+        /// Animation events that the scene sets: each method is sent to this object once it has been
+        /// active that many seconds since it was last switched on.
+        /// </summary>
+        public readonly List<(float time, string methodName)> events = new List<(float, string)>();
+        internal float activeTime;
+
         public void SetBool(string name, bool value) => bools[name] = value;
         public bool GetBool(string name) => bools.TryGetValue(name, out bool v) && v;
         public void Play(string stateName, int layer, float normalizedTime) => state = stateName;
