@@ -23,12 +23,11 @@ public class CameraFallow : MonoBehaviour {
 
     void Start()
     {
-        // Limits become relative to the target's start: the max limits add its position, the min
-        // limits subtract it.
+        // Limits become relative to the target's start: each limit is offset by its position.
         limitMaxYPos = limitMaxYPos + target.transform.position.y;
-        limitMinYPos = limitMinYPos - target.transform.position.y;
+        limitMinYPos = limitMinYPos + target.transform.position.y;
         limitMaxXPos = limitMaxXPos + target.transform.position.x;
-        limitMinXPos = limitMinXPos - target.transform.position.x;
+        limitMinXPos = limitMinXPos + target.transform.position.x;
     }
 
     // Update is called once per frame

@@ -147,10 +147,9 @@ public class GoToSettings : MonoBehaviour
         // menu, and 0 when idle.
         if (StaticVariables.isSettingsDisplayed == 1)
         {
-            // Moves 5 × fixedDeltaTime each rendered frame, e.g. 0.1 units per frame with a 0.02
-            // step.
+            // Rises 5 units a second, whatever the frame rate.
             mainCam.position = new Vector3(mainCam.position.x,
-                                            mainCam.position.y + 5 * Time.fixedDeltaTime,
+                                            mainCam.position.y + 5 * Time.deltaTime,
                                             mainCam.position.z);
             titlePanel.SetActive(false);
             mainmenuPanel.SetActive(false);
@@ -241,6 +240,11 @@ public class GoToSettings : MonoBehaviour
 
                 titlePanel.SetActive(true);
                 mainmenuPanel.SetActive(true);
+
+                // The pipe hole and character hidden for the worlds screen are shown again, as on
+                // load; the tutorial parts stay off until the tutorial starts them.
+                pipeHole.gameObject.SetActive(true);
+                character.gameObject.SetActive(true);
             }
         }
     }
@@ -281,14 +285,13 @@ public class GoToSettings : MonoBehaviour
     //call it only in gameplay, when menu music should be off
     public void StopMusic()
     {
-        // Only the stored preference is set to off; StaticVariables.musicStatus stays true so
-        // ReStartMusic can restore it.
+        // Only the music and its switch are turned off; the stored preference and
+        // StaticVariables.musicStatus stay on so ReStartMusic can restore it.
         if (StaticVariables.musicStatus)
         {            
             audioComponent.buttonOffSound();
             MusicOff.SetActive(true);
             MusicOn.SetActive(false);
-            PlayerPrefs.SetInt("musicStatus",0);
             bgMusicComponent.stopBG();
         }
     }

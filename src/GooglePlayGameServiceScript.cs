@@ -29,6 +29,7 @@ public class GooglePlayGameServiceScript : MonoBehaviour {
         // holds this object, is destroyed at once.
         if (Instance) {
             DestroyImmediate(gameObject);
+            return;
         } else {
             // Keeps the device screen from dimming for as long as the game runs.
             Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -65,15 +66,20 @@ public class GooglePlayGameServiceScript : MonoBehaviour {
                 // PlayerPrefs.GetInt returns 0 for a missing key, so a player with no stored score
                 // reports 0.
                 SubmitToLeaderboard(PlayerPrefs.GetInt("DeathKisser"));
-                // Every tier receives the same stored total as its step count. For example, 7
-                // rescued birds sends 7 steps to each of the four achievements.
-                FriendInNeed_I_Achievement(PlayerPrefs.GetInt("TotalRescuedBirds"));
-                FriendInNeed_II_Achievement(PlayerPrefs.GetInt("TotalRescuedBirds"));
-                FriendInNeed_III_Achievement(PlayerPrefs.GetInt("TotalRescuedBirds"));
-                FriendInNeed_IV_Achievement(PlayerPrefs.GetInt("TotalRescuedBirds"));
-                GATHERER_I_Achievement(PlayerPrefs.GetInt("TotalStars"));
-                GATHERER_II_Achievement(PlayerPrefs.GetInt("TotalStars"));
-                GATHERER_III_Achievement(PlayerPrefs.GetInt("TotalStars"));
+                // Every tier receives as its step count what the stored total gained since the
+                // last sign-in. For example, 7 rescued birds, 4 of them reported before, sends 3
+                // steps to each of the four achievements.
+                int newBirds = PlayerPrefs.GetInt("TotalRescuedBirds") - PlayerPrefs.GetInt("ReportedRescuedBirds");
+                int newStars = PlayerPrefs.GetInt("TotalStars") - PlayerPrefs.GetInt("ReportedStars");
+                PlayerPrefs.SetInt("ReportedRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds"));
+                PlayerPrefs.SetInt("ReportedStars", PlayerPrefs.GetInt("TotalStars"));
+                FriendInNeed_I_Achievement(newBirds);
+                FriendInNeed_II_Achievement(newBirds);
+                FriendInNeed_III_Achievement(newBirds);
+                FriendInNeed_IV_Achievement(newBirds);
+                GATHERER_I_Achievement(newStars);
+                GATHERER_II_Achievement(newStars);
+                GATHERER_III_Achievement(newStars);
                 // A world counts as unlocked only when its flag is exactly 1. A missing key reads
                 // as 0 and is skipped.
                 if (PlayerPrefs.GetInt("World2Unlocked") == 1)

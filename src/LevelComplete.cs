@@ -148,9 +148,7 @@ public class LevelComplete : MonoBehaviour {
         timesCompleted++;
         MM_Character.completedAnyLevel = true;
         MM_Character.completionForRate++;
-        // Adds the running completion count rather than 1, so the stored total grows by 1, 2, 3...
-        // on successive completions.
-        PlayerPrefs.SetInt("LevelsPlayed", PlayerPrefs.GetInt("LevelsPlayed") + MM_Character.completionForRate);
+        PlayerPrefs.SetInt("LevelsPlayed", PlayerPrefs.GetInt("LevelsPlayed") + 1);
         PlayerPrefs.SetInt("TimesCompleted", MM_Character.completionForRate);
         // On every second completion a rewarded video plays if one is loaded; every other path
         // shows an interstitial.
@@ -210,14 +208,15 @@ public class LevelComplete : MonoBehaviour {
                 // and status use buildIndex minus 2, so build index 5 stores as level 3.
                 for (int i = World_1LevelStatus; i < 12; i++) {
                     // Stars and totals update only when this run beats the stored best, so
-                    // replaying with the same or fewer stars adds nothing to TotalStars.
+                    // replaying with the same or fewer stars adds nothing to TotalStars; a better
+                    // run adds only its gain, and a level's bird counts on its first stars.
                     if (collectedStars > PlayerPrefs.GetInt("World1LevelStars" + (i - 2))) {
                         if (!isExecuted) {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
+                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World1LevelStars" + (i - 2)));
+                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World1LevelStars" + (i - 2)) == 0 ? 1 : 0));
                                 PlayerPrefs.SetInt("World1LevelStars" + (i - 2), collectedStars);
-                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars);
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
                             }
                         }
                     }
@@ -238,9 +237,9 @@ public class LevelComplete : MonoBehaviour {
                         if (!isExecuted) {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
+                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World2LevelStars" + (i - 2)));
+                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World2LevelStars" + (i - 2)) == 0 ? 1 : 0));
                                 PlayerPrefs.SetInt("World2LevelStars" + (i - 2), collectedStars);
-                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars);
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
                             }
                         }
                     }
@@ -262,9 +261,9 @@ public class LevelComplete : MonoBehaviour {
                         if (!isExecuted) {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
+                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World3LevelStars" + (i - 2)));
+                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World3LevelStars" + (i - 2)) == 0 ? 1 : 0));
                                 PlayerPrefs.SetInt("World3LevelStars" + (i - 2), collectedStars);
-                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars);
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
                             }
                         }
                     }
@@ -283,9 +282,9 @@ public class LevelComplete : MonoBehaviour {
                         if (!isExecuted) {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
+                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World4LevelStars" + (i - 2)));
+                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World4LevelStars" + (i - 2)) == 0 ? 1 : 0));
                                 PlayerPrefs.SetInt("World4LevelStars" + (i - 2), collectedStars);
-                                PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars);
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
                             }
                         }
                     }

@@ -402,6 +402,8 @@ public class T_Character : MonoBehaviour
     {
         StopAllCoroutines();
 
+        CancelInvoke("changeState");
+
         isExecuted = false;
 
         forceSlider.SetActive(false);

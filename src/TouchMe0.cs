@@ -51,11 +51,12 @@ public class TouchMe0 : MonoBehaviour
 
         {
             dragOrigin = Input.mousePosition;
-            // The first frame only records the drag origin; panning begins on the next frame.
-            return;
+            // The first frame only records the drag origin; panning begins on the next frame. A
+            // touch, which also presses the mouse, still has its phase read below.
+            if (Input.touchCount == 0) return;
         }
 
-        if (!Input.GetMouseButton(0)) return;
+        if (!Input.GetMouseButton(0) && Input.touchCount == 0) return;
 
         // Offset from the drag origin in viewport units, so pan speed does not depend on screen
         // resolution; screen y moves world z.
@@ -63,7 +64,8 @@ public class TouchMe0 : MonoBehaviour
 
         Vector3 move = new Vector3(pos.x * 0.5f, 0, pos.y * 0.5f);
 
-        transform.Translate(move, Space.World);
+        if (Input.GetMouseButton(0))
+            transform.Translate(move, Space.World);
 
 
         if (Input.touchCount > 0)

@@ -258,7 +258,10 @@ public class Tutorial : MonoBehaviour
 
     void startTutorialTeaching()
     {
-        tutorialCharacter.GetComponent<T_Character>().startTeaching();
+        if (isTutorialStarted)
+        {
+            tutorialCharacter.GetComponent<T_Character>().startTeaching();
+        }
     }
 
     /// <summary>

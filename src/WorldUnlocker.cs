@@ -41,7 +41,7 @@ public class WorldUnlocker : MonoBehaviour
 			StartFireWorks();
 
 			worldButtons[0].interactable = true;
-			worldButtons[1].interactable = false;
+			worldButtons[1].interactable = true;
 
 			PlayerPrefs.SetInt("World3Unlocked", 1 );
 		}
@@ -50,8 +50,8 @@ public class WorldUnlocker : MonoBehaviour
 			StartFireWorks();
 
 			worldButtons[0].interactable = true;
-			worldButtons[1].interactable = false;
-			worldButtons[2].interactable = false;
+			worldButtons[1].interactable = true;
+			worldButtons[2].interactable = true;
 
 			PlayerPrefs.SetInt("World4Unlocked", 1 );
 		}

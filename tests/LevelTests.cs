@@ -123,7 +123,7 @@ public class LevelTests : SceneTest
         Assert.True(Shown("CheckpointFlag"));
         Hit("Acid");
         Assert.Equal(1, Pad.life);
-        Assert.Equal(3, PlayerPrefs.GetInt("DeathKisser"));
+        Assert.Equal(2, PlayerPrefs.GetInt("DeathKisser"));
         Assert.Contains(Host.Objects, g => g.name == "drownEffect(Clone)");
         Host.Run(1.6f);
         Pad.RespawnPlayer();
@@ -165,14 +165,17 @@ public class LevelTests : SceneTest
         Host.Run(1.3f);
         Assert.True(Shown("GameoverPanel"));
 
-        // The game-over panel's video button.
+        // The lost hearts are hidden, as their animations leave them. The game-over panel's video button.
+        foreach (string heart in new[] { "Life1", "Life2", "Life3" })
+            Find(heart).SetActive(false);
         gameover.RewardLife();
         Pad.RespawnPlayer();
         Assert.Contains(Video, AdNetwork.shown);
         Host.Step();
         Assert.False(AdmobReward.isWatched);
         Assert.Equal(2, Pad.life);
-        Assert.True(Player.activeSelf && Shown("Life2") && Shown("Life3"));
+        Assert.True(Player.activeSelf && Shown("Life1") && Shown("Life2"));
+        Assert.False(Shown("Life3"));
         Assert.False(Shown("GameoverPanel"));
         Assert.Equal(Vector3.zero, Player.transform.position);
         Assert.True(Find<AdmobReward>().isLoaded());
@@ -322,8 +325,18 @@ public class LevelTests : SceneTest
         Host.Run(1.3f);
         Assert.Equal(12, PlayerPrefs.GetInt("TotalStars"));
         Assert.Equal(2, PlayerPrefs.GetInt("World1LevelStars3"));
-        Assert.Equal(3, PlayerPrefs.GetInt("LevelsPlayed"));
+        Assert.Equal(2, PlayerPrefs.GetInt("LevelsPlayed"));
         Assert.Equal(new[] { Interstitial, Video }, AdNetwork.shown);
+
+        // A replay with more stars adds only the gain, and the bird is not counted again.
+        LoadLevel(5);
+        foreach (string star in new[] { "Star1", "Star2", "Star3" })
+            Contact(Player, Find(star));
+        Find<LevelComplete>().LoadLevelComplete();
+        Host.Run(1.3f);
+        Assert.Equal(3, PlayerPrefs.GetInt("World1LevelStars3"));
+        Assert.Equal(13, PlayerPrefs.GetInt("TotalStars"));
+        Assert.Equal(1, PlayerPrefs.GetInt("TotalRescuedBirds"));
 
         Find<LevelComplete>().NextLevel();
         Host.Step();

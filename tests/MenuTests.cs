@@ -95,7 +95,7 @@ public class MenuTests : SceneTest
         settings.activateSettingsPanel();
         Host.Run(0.5f);
         Assert.False(Shown("SettingsPanel") || Shown("TitlePanel"));
-        Host.Run(0.6f);
+        Host.Run(0.7f);
         Assert.True(Camera.main.transform.position.y > 5.5f);
         Assert.True(Shown("SettingsPanel"));
 
@@ -147,7 +147,7 @@ public class MenuTests : SceneTest
         settings.Music();
         Assert.True(Find("GameManager").GetComponents<AudioSource>()[1].isPlaying);
         settings.StopMusic();
-        Assert.Equal(0, PlayerPrefs.GetInt("musicStatus"));
+        Assert.Equal(1, PlayerPrefs.GetInt("musicStatus"));
         Assert.False(Find("GameManager").GetComponents<AudioSource>()[1].isPlaying);
         settings.ReStartMusic();
         Assert.Equal(1, PlayerPrefs.GetInt("musicStatus"));
@@ -186,6 +186,7 @@ public class MenuTests : SceneTest
         Host.Run(2);
         Assert.False(Shown("WorldsPanel"));
         Assert.True(Shown("TitlePanel") && Shown("MainmenuPanel"));
+        Assert.True(Shown("PipeHole") && Shown("TutorialPlayer"));
     }
 
     [Fact]
@@ -196,6 +197,8 @@ public class MenuTests : SceneTest
         Assert.Equal("32", Find("StarText").GetComponent<Text>().text);
         Assert.Equal(1, PlayerPrefs.GetInt("World3Unlocked"));
         Assert.Equal(0, PlayerPrefs.GetInt("World2Unlocked"));
+        Assert.True(Find("World2Card").GetComponent<Button>().interactable && Find("World3Card").GetComponent<Button>().interactable);
+        Assert.False(Find("World4Card").GetComponent<Button>().interactable);
         Host.Run(2.1f);
         Find("WorldsPanel").SetActive(true);
         Assert.All(Enumerable.Range(1, 5), i => Assert.True(Shown("FireWork" + i)));
@@ -222,7 +225,7 @@ public class MenuTests : SceneTest
         Host.Step();
         Assert.Equal(1, PlayerPrefs.GetInt("World4Unlocked"));
         Assert.Equal(0, PlayerPrefs.GetInt("World3Unlocked"));
-        Assert.False(Find("World3Card").GetComponent<Button>().interactable || Find("World4Card").GetComponent<Button>().interactable);
+        Assert.All(Enumerable.Range(2, 3), i => Assert.True(Find("World" + i + "Card").GetComponent<Button>().interactable));
     }
 
     [Fact]
@@ -384,6 +387,18 @@ public class MenuTests : SceneTest
         Assert.True(Shown("WorldsPanel"));
         Assert.False(Shown("ReturnPanel") || Shown("TutorialPlayer"));
         Assert.Equal(0, T_Character.isTutorialRunning);
+
+        // Leaving just after the collider step stops the teaching too.
+        LoadMenuDown();
+        tutorial = Find<Tutorial>();
+        tutorial.GoToTutorial();
+        Host.Run(1);
+        tutorial.StartTutorial();
+        Host.Run(1.1f);
+        tutorial.GoToMainmenu();
+        Host.Run(1);
+        Assert.Equal(0, T_Character.isTutorialRunning);
+        Assert.False(Shown("TutorialDialogue"));
     }
 
     [Fact]
@@ -426,11 +441,20 @@ public class MenuTests : SceneTest
         Assert.Same(first, GooglePlayGameServiceScript.Instance);
         Assert.Single(Host.Objects, g => g.GetComponent<GooglePlayGameServiceScript>() != null);
 
+        // Signing in again sends only what was gained since.
+        PlayerPrefs.SetInt("TotalRescuedBirds", 6);
+        first.SignIn();
+        Assert.Equal(6, platform.steps["YOUR_ACHIEVEMENT_FRIEND_IN_NEED_I_ID"]);
+        Assert.Equal(20, platform.steps["YOUR_ACHIEVEMENT_GATHERER_I_ID"]);
+
         first.GetScores();
         Assert.Equal("Leaderboard data valid: True\n approx:0 have 0", first.scoresText.text);
         first.ShowAchievements();
         Assert.Equal(1, platform.achievementsUIShown);
         first.SignOut();
+        // A menu load's copy does not sign in again.
+        Load(2);
+        Host.Step();
         first.ShowAchievements();
         first.ShowLeaderboards();
         Assert.Equal(1, platform.achievementsUIShown);

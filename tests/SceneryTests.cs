@@ -54,6 +54,14 @@ public class SceneryTests : SceneTest
         Touch(Find("CameraStopper"), "OnTriggerEnter2D", Find("Stopper"));
         Assert.False(follow.enabled);
 
+        // The limits are offset by where the target starts: here x 1 + 5 to 40 + 5.
+        Load(3);
+        Player.transform.position = new Vector3(5, 0, 0);
+        Host.Step();
+        cam = Camera.main.transform;
+        Assert.False(Follows(5.5f, 0));
+        Assert.True(Follows(6.5f, 0));
+
         Host.Reset();
         Camera ortho = MainCamera().GetComponent<Camera>();
         GameObject background = new GameObject("Background", typeof(SpriteRenderer));
@@ -208,8 +216,16 @@ public class SceneryTests : SceneTest
         Host.Step();
         Assert.Equal(new Vector3(0.05f, 0, 0.05f), panned.transform.position);
 
+        // A finger also drives the mouse, as touches do by default.
+        Host.ReleaseMouse();
+        Host.Step();
         void Finger(TouchPhase phase, float x, float y)
         {
+            if (phase == TouchPhase.Began)
+                Host.PressMouse();
+            if (phase == TouchPhase.Ended)
+                Host.ReleaseMouse();
+            Host.SetMouse(new Vector3(x, y, 0));
             Host.SetTouches(new Touch { phase = phase, position = new Vector2(x, y) });
             Host.Step();
         }

@@ -209,9 +209,12 @@ public class PropulsionPad : MonoBehaviour
 			AdmobReward.isWatched = false;
 			life++;
 			if(life == 1){
-				lifeNo2.gameObject.SetActive(true);
+				lifeNo1.gameObject.SetActive(true);
 			}
 			else if(life == 2){
+				lifeNo2.gameObject.SetActive(true);
+			}
+			else if(life == 3){
 				lifeNo3.gameObject.SetActive(true);
 			}
 
@@ -420,8 +423,7 @@ public class PropulsionPad : MonoBehaviour
 
 					StartCoroutine (StartRemoving());
 					totalDeaths++;
-					// The stored value grows by the running session total, not by one.
-					PlayerPrefs.SetInt("DeathKisser", PlayerPrefs.GetInt("DeathKisser") + totalDeaths);
+					PlayerPrefs.SetInt("DeathKisser", PlayerPrefs.GetInt("DeathKisser") + 1);
 
 					if(triggeredTag.Equals("acidHurdle"))
 					{

@@ -333,6 +333,11 @@ namespace UnityEngine
             Host.invokes.Add(new Host.PendingInvoke { target = this, methodName = methodName, due = Time.time + time, order = Host.invokeOrder++ });
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            Host.invokes.RemoveAll(i => i.target == this && i.methodName == methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
