@@ -215,7 +215,9 @@ public class LevelComplete : MonoBehaviour {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
                                 PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World1LevelStars" + (i - 2)));
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World1LevelStars" + (i - 2)) == 0 ? 1 : 0));
+                                if (PlayerPrefs.GetInt("World1LevelStars" + (i - 2)) == 0) {
+                                    PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
+                                }
                                 PlayerPrefs.SetInt("World1LevelStars" + (i - 2), collectedStars);
                             }
                         }
@@ -238,7 +240,9 @@ public class LevelComplete : MonoBehaviour {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
                                 PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World2LevelStars" + (i - 2)));
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World2LevelStars" + (i - 2)) == 0 ? 1 : 0));
+                                if (PlayerPrefs.GetInt("World2LevelStars" + (i - 2)) == 0) {
+                                    PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
+                                }
                                 PlayerPrefs.SetInt("World2LevelStars" + (i - 2), collectedStars);
                             }
                         }
@@ -262,7 +266,9 @@ public class LevelComplete : MonoBehaviour {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
                                 PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World3LevelStars" + (i - 2)));
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World3LevelStars" + (i - 2)) == 0 ? 1 : 0));
+                                if (PlayerPrefs.GetInt("World3LevelStars" + (i - 2)) == 0) {
+                                    PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
+                                }
                                 PlayerPrefs.SetInt("World3LevelStars" + (i - 2), collectedStars);
                             }
                         }
@@ -283,7 +289,9 @@ public class LevelComplete : MonoBehaviour {
                             if (SceneManager.GetActiveScene().buildIndex == i) {
                                 isExecuted = true;
                                 PlayerPrefs.SetInt("TotalStars", PlayerPrefs.GetInt("TotalStars") + collectedStars - PlayerPrefs.GetInt("World4LevelStars" + (i - 2)));
-                                PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + (PlayerPrefs.GetInt("World4LevelStars" + (i - 2)) == 0 ? 1 : 0));
+                                if (PlayerPrefs.GetInt("World4LevelStars" + (i - 2)) == 0) {
+                                    PlayerPrefs.SetInt("TotalRescuedBirds", PlayerPrefs.GetInt("TotalRescuedBirds") + 1);
+                                }
                                 PlayerPrefs.SetInt("World4LevelStars" + (i - 2), collectedStars);
                             }
                         }

@@ -165,9 +165,10 @@ public class LevelTests : SceneTest
         Host.Run(1.3f);
         Assert.True(Shown("GameoverPanel"));
 
-        // The lost hearts are hidden, as their animations leave them. The game-over panel's video button.
+        // The lost hearts are hidden, as their animations leave them.
         foreach (string heart in new[] { "Life1", "Life2", "Life3" })
             Find(heart).SetActive(false);
+        // The game-over panel's video button.
         gameover.RewardLife();
         Pad.RespawnPlayer();
         Assert.Contains(Video, AdNetwork.shown);
