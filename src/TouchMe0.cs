@@ -125,7 +125,7 @@ public class TouchMe0 : MonoBehaviour
                 previousPos = 0;
                 previousPosX = 0;
             }
-            else if (touch.phase == TouchPhase.Moving)
+            else if (touch.phase == TouchPhase.Moved)
 
             {
 

@@ -231,9 +231,9 @@ public class SceneryTests : SceneTest
         }
         Finger(TouchPhase.Began, 500, 500);
         Assert.Equal("began", TouchMe0.touchStatus);
-        Finger(TouchPhase.Moving, 400, 505);
+        Finger(TouchPhase.Moved, 400, 505);
         Assert.Equal("right", TouchMe0.directionStatusForce);
-        Finger(TouchPhase.Moving, 450, 505);
+        Finger(TouchPhase.Moved, 450, 505);
         Assert.Equal("left", TouchMe0.directionStatusForce);
         Finger(TouchPhase.Ended, 450, 505);
         Assert.Equal("ended", TouchMe0.touchStatus);

@@ -233,7 +233,7 @@ namespace UnityEngine
 
     public enum KeyCode { Escape = 27, P = 112 }
 
-    public enum TouchPhase { Began, Moving, Stationary, Ended, Canceled }
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
 
     public struct Touch
     {
