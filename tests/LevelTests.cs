@@ -6,7 +6,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 13 to 20: a level (build index 3 and up).</summary>
+/// <summary>A level (build index 3 and up).</summary>
 public class LevelTests : SceneTest
 {
     const string Interstitial = "YOUR_INTERSTITIAL_AD_UNIT_ID";

@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 1 to 12: the splash and the main menu (build indices 0 and 2).</summary>
+/// <summary>The splash and the main menu (build indices 0 and 2).</summary>
 public class MenuTests : SceneTest
 {
     static int Scene => SceneManager.GetActiveScene().buildIndex;

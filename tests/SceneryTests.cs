@@ -5,7 +5,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>Jobs 21 to 23: the camera, moving scenery, UI effects and tools; and the jump's math.</summary>
+/// <summary>The camera, moving scenery, UI effects and tools; and the jump's math.</summary>
 public class SceneryTests : SceneTest
 {
     static GameObject Player => Find("Player");
