@@ -42,7 +42,7 @@ public class PropulsionPad : MonoBehaviour
 	private Audio audioComponent;
 
 	private Vector3 pos;
-	private Vector3 forcedVeloctiy,previousPos;
+	private Vector3 forcedVelocity,previousPos;
 	private Vector3 checkpointPos;
 
 	private GameObject pauseButton;
@@ -66,7 +66,7 @@ public class PropulsionPad : MonoBehaviour
 	[Space(2)]
 	public GameObject lifeNo1,lifeNo2,lifeNo3;
 
-	private bool isGrowded,isGrowded1;
+	private bool isLeftLegGrounded,isRightLegGrounded;
 
 	private int direction;
 
@@ -121,7 +121,7 @@ public class PropulsionPad : MonoBehaviour
 	void updateForce(float v) {
 		force = v;
 
-		if(isMouseDown == true && IsGrounded0())
+		if(isMouseDown == true && IsGrounded())
 		{
 			pos = Camera.main.ScreenToWorldPoint (Input.mousePosition);
 			performJump (pos);
@@ -160,7 +160,7 @@ public class PropulsionPad : MonoBehaviour
 
 		// The line is cleared every frame; only the arc drawn later in this frame stays visible.
 		lineRend.SetVertexCount (0);
-		if (!gameover && Input.GetMouseButtonDown (0) && StaticVariables.canControl && IsGrounded0()){
+		if (!gameover && Input.GetMouseButtonDown (0) && StaticVariables.canControl && IsGrounded()){
 			forceSlider.SetActive (true);
 			ScaleMov.isSliderMov = true;
 			isMouseDown = true;
@@ -178,7 +178,7 @@ public class PropulsionPad : MonoBehaviour
 
 		// The jump uses pos from the last slider update, so a release with no slider movement
 		// jumps toward a stale point.
-		if(!gameover && Input.GetMouseButtonUp (0) && StaticVariables.canControl && IsGrounded0()){
+		if(!gameover && Input.GetMouseButtonUp (0) && StaticVariables.canControl && IsGrounded()){
 			lineRend.SetVertexCount (0);
 			soundExecuted = false;
 			isMouseDown = false;
@@ -196,7 +196,7 @@ public class PropulsionPad : MonoBehaviour
 			forceSlider.SetActive (false);
 		}
 
-		if(IsGrounded0() && !isLineRemove && hasJumped){
+		if(IsGrounded() && !isLineRemove && hasJumped){
 			hasJumped = isRemoved = false;
 			isLineRemove = true;
 			StopCoroutine ("RemoveLineRendering");
@@ -256,45 +256,44 @@ public class PropulsionPad : MonoBehaviour
 	/// Grounded when either foot ray hits the layer mask. The rays start 0.02 and 0.62 units right
 	/// of the collider's left edge and reach 0.1 units past isGroundedRayLength.
 	/// </summary>
-	private bool IsGrounded0() 
+	private bool IsGrounded() 
 	{
 		//left leg ray
-		Vector3 lineStart = transform.position;
-		lineStart.x = GetComponent<PolygonCollider2D>().bounds.min.x + 0.02f;
-		lineStart.y = GetComponent<PolygonCollider2D>().bounds.min.y + 0.1f;
+		Vector3 leftLineStart = transform.position;
+		leftLineStart.x = GetComponent<PolygonCollider2D>().bounds.min.x + 0.02f;
+		leftLineStart.y = GetComponent<PolygonCollider2D>().bounds.min.y + 0.1f;
 		float lineLength = isGroundedRayLength +0.1f;
 
-		isGrowded = Physics2D.Raycast ((Vector2)lineStart, -transform.up, lineLength, layerMaskForGrounded.value);
+		isLeftLegGrounded = Physics2D.Raycast (leftLineStart, -transform.up, lineLength, layerMaskForGrounded.value);
 
 		//right leg ray
-		Vector3 lineStart1 = transform.position;
-		lineStart1.x = GetComponent<PolygonCollider2D>().bounds.min.x + 0.62f;
-		lineStart1.y = GetComponent<PolygonCollider2D>().bounds.min.y + 0.1f;
-		float lineLength1 = isGroundedRayLength +0.1f;
+		Vector3 rightLineStart = transform.position;
+		rightLineStart.x = GetComponent<PolygonCollider2D>().bounds.min.x + 0.62f;
+		rightLineStart.y = GetComponent<PolygonCollider2D>().bounds.min.y + 0.1f;
 
-		isGrowded1 = Physics2D.Raycast ((Vector2)lineStart1, -transform.up, lineLength1, layerMaskForGrounded.value);
+		isRightLegGrounded = Physics2D.Raycast (rightLineStart, -transform.up, lineLength, layerMaskForGrounded.value);
 		
 		// direction: -1 only right foot, 1 only left foot, 0 both, 2 neither.
-		if(!isGrowded && isGrowded1){
+		if(!isLeftLegGrounded && isRightLegGrounded){
 			direction = -1;
 		}
 
-		else if(isGrowded && !isGrowded1){
+		else if(isLeftLegGrounded && !isRightLegGrounded){
 			direction = 1;
 		}
 
-		else if(isGrowded && isGrowded1){
+		else if(isLeftLegGrounded && isRightLegGrounded){
 			direction = 0;
 		}
 
-		else if(!isGrowded && !isGrowded1){
+		else if(!isLeftLegGrounded && !isRightLegGrounded){
 			direction = 2;
 		}
 
-		if(isGrowded == true)
-			return isGrowded;
-		if(isGrowded1 == true)
-			return isGrowded1;
+		if(isLeftLegGrounded == true)
+			return isLeftLegGrounded;
+		if(isRightLegGrounded == true)
+			return isRightLegGrounded;
 
 		return false;
 	}
@@ -324,11 +323,11 @@ public class PropulsionPad : MonoBehaviour
 				reachTime: reachTime
 			);
 			// The slider force scales the base velocity, so force 0 gives zero velocity.
-			forcedVeloctiy = velocity * force;
+			forcedVelocity = velocity * force;
 
 			//if mouse is not down then only give the velocity
 			if(isMouseDown == false){
-				rigid.velocity = forcedVeloctiy;
+				rigid.velocity = forcedVelocity;
 			}
 
 
@@ -336,7 +335,7 @@ public class PropulsionPad : MonoBehaviour
 			if(DrawPredictionLine && isLineDraw == false){
 				isLineDraw = true;
 				lineRend.enabled = true;
-				DrawTraject (transform.position,forcedVeloctiy);
+				DrawTraject (transform.position,forcedVelocity);
 			}
 			else{
 				lineRend.enabled = false;
@@ -473,7 +472,7 @@ public class PropulsionPad : MonoBehaviour
 	}
 
 	void OnCollisionEnter2D(Collision2D col){
-		if(IsGrounded0() && inAir){
+		if(IsGrounded() && inAir){
 			inAir = false;
 		}
 
