@@ -209,10 +209,10 @@ public class Cage : MonoBehaviour
 
     void StartTransition()
     {
-        StartCoroutine(TextTranistion());
+        StartCoroutine(TextTransition());
     }
 
-    IEnumerator TextTranistion()
+    IEnumerator TextTransition()
     {
         // Appends to whatever the box already holds; callers clear it first.
         foreach (char letter in storedText.ToCharArray())

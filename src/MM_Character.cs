@@ -335,14 +335,14 @@ public class MM_Character : MonoBehaviour
 
 	void StartTransition()
 	{
-		StartCoroutine (TextTranistion());
+		StartCoroutine (TextTransition());
 	}
 
 	/// <summary>
 	/// Types one character every letterPause. With the default of 0.2 s, "Hello there !!!" (15
 	/// characters) takes 3 s, and changeState follows 0.7 s later.
 	/// </summary>
-	IEnumerator TextTranistion()
+	IEnumerator TextTransition()
 	{
 		foreach (char letter in storeText.ToCharArray())
 		{

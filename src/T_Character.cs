@@ -274,7 +274,7 @@ public class T_Character : MonoBehaviour
 
     void StartTransition()
     {
-        StartCoroutine(TextTranistion());
+        StartCoroutine(TextTransition());
     }
 
 
@@ -283,7 +283,7 @@ public class T_Character : MonoBehaviour
     /// Appends one letter every letterPause seconds; a 40-letter hint at 0.2 s takes about 8 s
     /// before changeState runs 0.7 s later.
     /// </summary>
-    IEnumerator TextTranistion()
+    IEnumerator TextTransition()
     {
         foreach (char letter in storeText.ToCharArray())
         {

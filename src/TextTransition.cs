@@ -31,13 +31,13 @@ public class TextTransition : MonoBehaviour
 
     {
 
-        StartCoroutine(StartTranistion());
+        StartCoroutine(StartTransition());
 
     }
 
 
 
-    IEnumerator StartTranistion()
+    IEnumerator StartTransition()
 
     {
 

@@ -53,23 +53,23 @@ public class WorldSelection : MonoBehaviour
         else if( worldNo == 1 )  //world - 2
         {
             selectedWorld = 2;
-            move1ndWorld();
+            move1stWorld();
         }
         else if( worldNo == 2 )  //world - 3
         {
             selectedWorld = 3;
-            move1ndWorld();
+            move1stWorld();
         }
         else if ( worldNo == 3 ) //world - 4
         {
             selectedWorld = 4;
-            move1ndWorld();
+            move1stWorld();
         }
     }  //selectWorld() finish..
 
 
     //----move world animation--
-    void move1ndWorld()
+    void move1stWorld()
     {
         worldAnims[0].SetBool("moveIt", true);
         // Invoke looks methods up by name string, so renaming any move*World or
