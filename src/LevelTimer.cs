@@ -17,9 +17,8 @@ public class LevelTimer : MonoBehaviour {
         timer++;
         int _minutes = Mathf.FloorToInt(timer/60F);
         int _seconds = Mathf.FloorToInt(timer - _minutes*60);
-        string _formatedTime = string.Format("{0:0}:{1:00}", _minutes, _seconds);
 
-        timerText.text = _formatedTime + string.Empty;
+        timerText.text = string.Format("{0:0}:{1:00}", _minutes, _seconds);
         // Reschedules itself on scaled time, so the clock stops while the time scale is zero.
         Invoke("Timer", 2.5f);
     }
